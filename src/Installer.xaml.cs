@@ -113,7 +113,7 @@ namespace SystemMonitorII
                 #region Disky
 
                 MonitorHDD mhdd = new MonitorHDD("");
-                String[] diskyList = mhdd.VratDisky();
+                String[] diskyList = mhdd.VratDisky().ToArray();
                 // A drive name that appears twice is added only once to each list, because the
                 // zjisti methods look for it first. New entries start unchecked.
                 foreach (String disk in diskyList)
@@ -136,7 +136,7 @@ namespace SystemMonitorII
                 #region Sítě
 
                 MonitorSit msitko = new MonitorSit("");
-                String[] adaptery = msitko.VratAdaptery();
+                String[] adaptery = msitko.VratAdaptery().ToArray();
                 foreach (string adapter in adaptery)
 	            {
                     zjistiAdapterySimple(adapter);

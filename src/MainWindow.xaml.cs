@@ -17,6 +17,7 @@ namespace SystemMonitorII
         private OknoZobrazeni oz = null;
         public MainWindow()
         {
+            InitializeComponent();
             // Settings are read relative to the executable's folder, so this must be set before
             // anything else touches Nastaveni.
             Nastaveni.CestaSpustenehoSouboru = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
