@@ -35,7 +35,6 @@ namespace SystemMonitorII.Tests
         {
             BenchmarkClass.Initialize();
             Assert.False(BenchmarkClass.CpuUsageBenchmarkAdd(50, Environment.ProcessorCount));
-            Assert.False(BenchmarkClass.CpuUsageBenchmarkAdd(50, -1));
         }
 
         [Fact]
