@@ -15,8 +15,10 @@ namespace SystemMonitorII.Tests
 
             Assert.Equal(di.TotalSize, mhdd.MistaCelkem());
             // Free space moves while other programs write, so it agrees within 256 MB.
-            Assert.InRange(mhdd.MistaVolneho(), di.TotalFreeSpace - (256L << 20), di.TotalFreeSpace + (256L << 20));
-            Assert.InRange(mhdd.MistaZaplneno(), mhdd.MistaCelkem() - di.TotalFreeSpace - (256L << 20), mhdd.MistaCelkem() - di.TotalFreeSpace + (256L << 20));
+            long odchylka = 256L << 20;
+            long zaplneno = di.TotalSize - di.TotalFreeSpace;
+            Assert.InRange(mhdd.MistaVolneho(), di.TotalFreeSpace - odchylka, di.TotalFreeSpace + odchylka);
+            Assert.InRange(mhdd.MistaZaplneno(), zaplneno - odchylka, zaplneno + odchylka);
             int procent = Convert.ToInt32(100 - ((100 * di.AvailableFreeSpace) / di.TotalSize));
             Assert.InRange(mhdd.MistaProcent(), procent - 1, procent + 1);
         }

@@ -67,11 +67,11 @@ namespace ATI.ADL
 		/// Binds the import behind the delegate now. A missing library or function gives null
 		/// instead of an exception on the first call.
 		/// </summary>
-		private static T Nacti<T>(T funkce) where T : class
+		private static T Nacti<T>(T funkce) where T : Delegate
 		{
 			try
 			{
-				Marshal.Prelink(((Delegate)(object)funkce).Method);
+				Marshal.Prelink(funkce.Method);
 				return funkce;
 			}
 			catch
