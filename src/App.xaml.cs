@@ -31,8 +31,10 @@ namespace SystemMonitorII
                         {
                             SimpleBackup.HlavniOkno ho = new SimpleBackup.HlavniOkno();
                             // Ending this dispatcher when the window closes lets Dispatcher.Run
-                            // return and the thread finish.
+                            // return and the thread finish; the hidden main window would keep the
+                            // process alive, so the application is ended on its own thread too.
                             ho.Closed += (sender1, e1) => ho.Dispatcher.InvokeShutdown();
+                            ho.Closed += (sender1, e1) => this.Dispatcher.BeginInvoke(new Action(() => this.Shutdown()));
                             ho.Show();
                             System.Windows.Threading.Dispatcher.Run();
                         });

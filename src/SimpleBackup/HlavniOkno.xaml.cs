@@ -462,9 +462,8 @@ namespace SystemMonitorII.SimpleBackup
                     {
                         mtviRoot.CRC = xmlN.Attributes.GetNamedItem("CRC").Value;
                         // Reads the attribute spelled Lenght, which must match the name in the
-                        // backup listing. Int32.Parse throws for sizes over 2 GB, and the catch
-                        // then stops loading the remaining top-level entries.
-                        mtviRoot.Velikost = Int32.Parse(xmlN.Attributes.GetNamedItem("Lenght").Value);
+                        // backup listing.
+                        mtviRoot.Velikost = long.Parse(xmlN.Attributes.GetNamedItem("Lenght").Value);
                         MyTreeViewItemProperty.SetImageName(mtviRoot, "/SystemMonitorII;component/Images/File.png");
                     }
                     else
@@ -507,7 +506,7 @@ namespace SystemMonitorII.SimpleBackup
                         if (mtviPotomek.IsFile)
                         {
                             mtviPotomek.CRC = xN.Attributes.GetNamedItem("CRC").Value;
-                            mtviPotomek.Velikost = Int32.Parse(xN.Attributes.GetNamedItem("Lenght").Value);
+                            mtviPotomek.Velikost = long.Parse(xN.Attributes.GetNamedItem("Lenght").Value);
                             MyTreeViewItemProperty.SetImageName(mtviPotomek, "/SystemMonitorII;component/Images/File.png");
                         }
                         else
@@ -716,8 +715,11 @@ namespace SystemMonitorII.SimpleBackup
                     // with the chosen target folder to ObnoveniZDisku, so each restored path is
                     // built from the target folder plus the part of the stored path from this
                     // index on. For a stored path "C:\Data\Photos" the index is 7, leaving
-                    // "\Photos".
-                    int delkaCesty = xmlN.ChildNodes[0].Attributes.GetNamedItem("Path").Value.LastIndexOf("\\");
+                    // "\Photos". A drive path such as "C:" has no backslash, so its whole length
+                    // is replaced.
+                    string cestaSlozky = xmlN.ChildNodes[0].Attributes.GetNamedItem("Path").Value;
+                    int delkaCesty = cestaSlozky.LastIndexOf("\\");
+                    if (delkaCesty < 0) { delkaCesty = cestaSlozky.Length; }
 
                     System.Windows.Forms.FolderBrowserDialog fbd = new System.Windows.Forms.FolderBrowserDialog();
                     

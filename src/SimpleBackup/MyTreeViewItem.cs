@@ -20,7 +20,7 @@ public class MyTreeViewItem: TreeViewItem
 	string cesta;
 
 	// Velikost predmetu
-	int velikost;
+	long velikost;
 	
 	// Pocet zaskrtnutych k vyberu deti pro zalohovani 
 	int pocetZaskrtutychDeti;
@@ -288,7 +288,7 @@ public class MyTreeViewItem: TreeViewItem
 		set { crc = value; }
 	}
 
-    public int Velikost
+    public long Velikost
 	{
 		get { return velikost; }
 		set { velikost = value; }
