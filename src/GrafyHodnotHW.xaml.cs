@@ -733,85 +733,90 @@ namespace SystemMonitorII
                         }
                     }
 
-                    if (File.Exists(c))
+                    if (dataTableGrafVytizeniCPU != null)
                     {
-                         File.Delete(c);
-                    }
-
-                    // CreateNew requires that any old file was deleted just above.
-                    using (System.IO.FileStream fs = new System.IO.FileStream(c, System.IO.FileMode.CreateNew,
-                        System.IO.FileAccess.Write))
-                    {
-                        // StreamWriter without an explicit encoding writes UTF-8 without a
-                        // byte-order mark, unlike the XML export.
-                        using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fs))
+                        if (File.Exists(c))
                         {
-                            StringBuilder sb = new StringBuilder();
+                             File.Delete(c);
+                        }
 
-                            // The CPU header holds Time followed by one CoreN column per core.
-                            foreach (DataColumn column in dataTableGrafVytizeniCPU.Columns)
+                        // CreateNew requires that any old file was deleted just above.
+                        using (System.IO.FileStream fs = new System.IO.FileStream(c, System.IO.FileMode.CreateNew,
+                            System.IO.FileAccess.Write))
+                        {
+                            // StreamWriter without an explicit encoding writes UTF-8 without a
+                            // byte-order mark, unlike the XML export.
+                            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fs))
                             {
-                                sb.Append(column.ColumnName + ';');
-                            }
+                                StringBuilder sb = new StringBuilder();
 
-                            sb.Remove(sb.Length - 1, 1);
-                            sb.Append(Environment.NewLine);
-
-                            foreach (DataRow row in dataTableGrafVytizeniCPU.Rows)
-                            {
-                                for (int i = 0; i < dataTableGrafVytizeniCPU.Columns.Count; i++)
+                                // The CPU header holds Time followed by one CoreN column per core.
+                                foreach (DataColumn column in dataTableGrafVytizeniCPU.Columns)
                                 {
-                                    sb.Append(row[i].ToString() + ";");
+                                    sb.Append(column.ColumnName + ';');
                                 }
 
+                                sb.Remove(sb.Length - 1, 1);
                                 sb.Append(Environment.NewLine);
-                            }
 
-                            writer.Write(sb.ToString());
-                            writer.Flush();
+                                foreach (DataRow row in dataTableGrafVytizeniCPU.Rows)
+                                {
+                                    for (int i = 0; i < dataTableGrafVytizeniCPU.Columns.Count; i++)
+                                    {
+                                        sb.Append(row[i].ToString() + ";");
+                                    }
+
+                                    sb.Append(Environment.NewLine);
+                                }
+
+                                writer.Write(sb.ToString());
+                                writer.Flush();
+                            }
                         }
                     }
 
-                    if (File.Exists(r))
+                    if (dataTableGrafVyuzitiRAM != null)
                     {
-                        File.Delete(r);
-                    }
-
-                    using (System.IO.FileStream fs = new System.IO.FileStream(r, System.IO.FileMode.CreateNew,
-                        System.IO.FileAccess.Write))
-                    {
-                        using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fs))
+                        if (File.Exists(r))
                         {
-                            StringBuilder sb = new StringBuilder();
+                            File.Delete(r);
+                        }
 
-                            // The RAM header is "Time;UsedMB".
-                            foreach (DataColumn column in dataTableGrafVyuzitiRAM.Columns)
+                        using (System.IO.FileStream fs = new System.IO.FileStream(r, System.IO.FileMode.CreateNew,
+                            System.IO.FileAccess.Write))
+                        {
+                            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fs))
                             {
-                                sb.Append(column.ColumnName + ';');
-                            }
+                                StringBuilder sb = new StringBuilder();
 
-                            sb.Remove(sb.Length - 1, 1);
-                            sb.Append(Environment.NewLine);
-
-                            foreach (DataRow row in dataTableGrafVyuzitiRAM.Rows)
-                            {
-                                for (int i = 0; i < dataTableGrafVyuzitiRAM.Columns.Count; i++)
+                                // The RAM header is "Time;UsedMB".
+                                foreach (DataColumn column in dataTableGrafVyuzitiRAM.Columns)
                                 {
-                                    sb.Append(row[i].ToString() + ";");
+                                    sb.Append(column.ColumnName + ';');
                                 }
 
+                                sb.Remove(sb.Length - 1, 1);
                                 sb.Append(Environment.NewLine);
+
+                                foreach (DataRow row in dataTableGrafVyuzitiRAM.Rows)
+                                {
+                                    for (int i = 0; i < dataTableGrafVyuzitiRAM.Columns.Count; i++)
+                                    {
+                                        sb.Append(row[i].ToString() + ";");
+                                    }
+
+                                    sb.Append(Environment.NewLine);
+                                }
+
+                                writer.Write(sb.ToString());
+                                writer.Flush();
                             }
-
-                            writer.Write(sb.ToString());
-                            writer.Flush();
-
-                            // The success message appears only after RAM.csv, the last file, has
-                            // been written.
-                            MessageBox.Show("Export was completed successfully.", "Information",
-                            MessageBoxButton.OK, MessageBoxImage.Asterisk);                                          
                         }
                     }
+
+                    // The success message appears only after the last file has been written.
+                    MessageBox.Show("Export was completed successfully.", "Information",
+                    MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     
                 }
             }

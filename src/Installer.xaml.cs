@@ -82,6 +82,7 @@ namespace SystemMonitorII
                         Nastaveni.CitacGPU_AMD_MonitoredIndex = 0;
                     }
                     listBoxGPU_AMD.ItemsSource = Nastaveni.CitacGPU_AMD_List;
+                    checkBoxGPU_AMD.IsChecked = true;
                 }
                 else 
                 {

@@ -155,6 +155,7 @@ namespace SystemMonitorII
             checkBoxBaterie.IsChecked = Nastaveni.CitacBattery;
             checkBoxDriveActivity.IsChecked = Nastaveni.CitacHddActivity;
             checkBoxDriveUsageSimple.IsChecked = Nastaveni.CitacHddUsageSimple;
+            checkBoxHideDisconnected.IsChecked = Nastaveni.CitacHDDhideDisconnected;
             checkBoxFrekvenceProcesoruTotal.IsChecked = Nastaveni.CitacCpuFrequencyTotal;
             checkBoxNazevPC.IsChecked = Nastaveni.CitacJmenoPC;
             checkBoxNetworkInterfaceSimple.IsChecked = Nastaveni.CitacLanSimple;

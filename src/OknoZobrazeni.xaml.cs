@@ -395,10 +395,11 @@ namespace SystemMonitorII
 
 
         /// <summary>
-        /// This only notifies listeners; closing is never cancelled here.
+        /// This stops the timer and notifies listeners; closing is never cancelled here.
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            casovac.Dispose();
             InformujDelegataUkonceni();
         }
     }

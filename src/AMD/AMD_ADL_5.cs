@@ -78,8 +78,6 @@ namespace SystemMonitorII.AMD
 
             // pokud je -1, nema reagovat, nastavovat
             private int novaHodnotaOtacek = -1;
-            // doba citani
-            private int threadWaitTime = 2000;
             // index aktualniho adapteru (grafickeho chipu)
             private int threadAdapterIndex = -1;
             // manager (pauza, nebo resume)
@@ -732,7 +730,7 @@ namespace SystemMonitorII.AMD
                         }
 
                         // Sleep happens outside the try, so it also applies after a failed pass.
-                        Thread.Sleep(threadWaitTime);
+                        Thread.Sleep(Nastaveni.CasovyInterval);
                     }
 
                     // Leaving automatic mode behind would keep the last forced speed, so the
