@@ -587,7 +587,7 @@ namespace SystemMonitorII
         }
 
         /// <summary>
-        /// Writes every non-empty table, one after another, into a single XML file.
+        /// Writes every non-empty table into a single XML file.
         /// </summary>
         private void buttonXML_Click(object sender, RoutedEventArgs e)
         {
@@ -627,23 +627,25 @@ namespace SystemMonitorII
                         using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                         {
                             // Tables that are null (hidden tab) or that have no rows are left out.
-                            // Each WriteXml call writes its own document, one after another, into
-                            // the same stream.
+                            // Copies of the tables are gathered into one DataSet, so the file holds
+                            // a single document with one DocumentElement root, as a lone table has.
+                            DataSet ds = new DataSet("DocumentElement");
                             if ((dataTableGrafTeplotyGPU != null) && (dataTableGrafTeplotyGPU.Rows.Count > 0))
                             {
-                                dataTableGrafTeplotyGPU.WriteXml(sw);
+                                ds.Tables.Add(dataTableGrafTeplotyGPU.Copy());
                             }
 
                             if ((dataTableGrafVytizeniCPU != null) && (dataTableGrafVytizeniCPU.Rows.Count > 0))
                             {
-                                dataTableGrafVytizeniCPU.WriteXml(sw);
+                                ds.Tables.Add(dataTableGrafVytizeniCPU.Copy());
                             }
 
                             if ((dataTableGrafVyuzitiRAM != null) && (dataTableGrafVyuzitiRAM.Rows.Count > 0))
                             {
-                                dataTableGrafVyuzitiRAM.WriteXml(sw);
+                                ds.Tables.Add(dataTableGrafVyuzitiRAM.Copy());
                             }
 
+                            ds.WriteXml(sw);
                             sw.Flush();                           
                         }
                     }

@@ -205,7 +205,7 @@ namespace SystemMonitorII
                     // Setup failed, most likely while reading performance counters. The wizard
                     // tries to run lodctr /r, which rebuilds the performance counter settings, and
                     // asks for a restart with administrator rights.
-                    Process.Start("lodctr /r");
+                    Process.Start("lodctr", "/r");
                     System.Windows.MessageBox.Show("Please re-run this application with Administrator rights.", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning);
                     
                 }
@@ -370,6 +370,7 @@ namespace SystemMonitorII
                             registryKey.DeleteValue("SystemMonitorII");
                         }
                     }
+                    registryKey.Close();
                 }
                 catch
                 {

@@ -42,10 +42,13 @@ namespace SystemMonitorII
                 {
                     Installer i = new Installer();
                     i.ShowDialog();
-                    // When the installer is dismissed without acting, the window closes; the code
-                    // below still runs and builds the panel.
+                    // When the installer is dismissed without acting, the window closes and
+                    // nothing below is built, so the application ends.
                     if(!i.Action)
+                    {
                         this.Close();
+                        return;
+                    }
                 }
                 else
                 {
@@ -123,6 +126,7 @@ namespace SystemMonitorII
             {
                 if (oz != null) 
                     oz.Close();
+                informacniIkona.Dispose();
                 this.Close();
             }
             catch 

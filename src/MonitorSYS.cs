@@ -36,7 +36,7 @@ namespace SystemMonitorII
         public static string vratProcesy()
         {
             StringBuilder envInfos = new StringBuilder();
-            envInfos.Append("Process List:");
+            envInfos.Append("Process List:" + Environment.NewLine);
             try
             {
                 // Sorted by name with string.CompareTo, which is culture-sensitive, so the order
@@ -56,11 +56,12 @@ namespace SystemMonitorII
                         // for a fixed-width font.
                         if (v > 1048575) vyuziPameti = (Math.Round((v / 1048576.0), 2).ToString()).PadRight(10) + "MB";
                         else vyuziPameti = (Math.Round((v / 1024.0), 2).ToString()).PadRight(10) + "kB";
-                        // Rows are separated by a bare carriage return, and the header has no
-                        // separator, so the first process follows "Process List:" directly.
-                        envInfos.Append(proces.ProcessName.PadRight(30) + proces.Id.ToString().PadRight(10) + proces.Threads.Count.ToString().PadRight(10) + proces.Responding.ToString().PadRight(13) + vyuziPameti + "\r");
+                        // Each row, the header too, ends with a line break, so the processes
+                        // stand one under another.
+                        envInfos.Append(proces.ProcessName.PadRight(30) + proces.Id.ToString().PadRight(10) + proces.Threads.Count.ToString().PadRight(10) + proces.Responding.ToString().PadRight(13) + vyuziPameti + Environment.NewLine);
                     }
                     catch { }
+                    proces.Dispose();
                 }
             }
             catch { }
@@ -95,6 +96,9 @@ namespace SystemMonitorII
             try
             {
                 systemPowerUp = new PerformanceCounter("System", "System Up Time");
+                // The counter's first sample reads 0, so it is taken here and the first
+                // VratCasChoduSystemu already gets the real uptime.
+                systemPowerUp.NextValue();
                 return true;
             }
             catch

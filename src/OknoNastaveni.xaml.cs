@@ -741,6 +741,7 @@ namespace SystemMonitorII
                 // registers the real executable name. A second call simply overwrites the same
                 // value.
                 rk.SetValue("SystemMonitorII", System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName.Replace(".vshost", ""));
+                rk.Close();
                 MessageBox.Show("Settings successfully applied.", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             catch
@@ -758,8 +759,10 @@ namespace SystemMonitorII
            
             try
             {
-                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                rk.DeleteValue("SystemMonitorII");
+                using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true))
+                {
+                    rk.DeleteValue("SystemMonitorII");
+                }
                 MessageBox.Show("Settings successfully applied.", "Information", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             catch

@@ -58,13 +58,15 @@ namespace SystemMonitorII
         
         /// <summary>
         /// This is called from the timer's thread-pool thread, so handlers run off the UI thread
-        /// and must use the Dispatcher to touch WPF elements.
+        /// and must use the Dispatcher to touch WPF elements. The delegate is read once, so a
+        /// handler removed on the UI thread meanwhile cannot leave it null between test and call.
         /// </summary>
         public void InformujDelegata()
         {
-            if(this.posliDelegata != null)
+            Delegat d = this.posliDelegata;
+            if(d != null)
             {
-                posliDelegata();
+                d();
             }
         }
 

@@ -8,7 +8,7 @@ namespace SystemMonitorII
     public class Sifrovani
     {
         public byte[] zasifruj(byte[] data, string klic, string heslo) {
-            if ((data.Length > 0) & (heslo.Length == 8) & (klic.Length == 24)) {
+            if ((data.Length > 0) & (Encoding.UTF8.GetByteCount(heslo) == 8) & (Encoding.UTF8.GetByteCount(klic) == 24)) {
                 TripleDES sifrovac = TripleDES.Create();
                 sifrovac.Key = Encoding.UTF8.GetBytes(klic);
                 sifrovac.IV = Encoding.UTF8.GetBytes(heslo);
@@ -24,7 +24,7 @@ namespace SystemMonitorII
 
         public byte[] desifruj(byte[] data, string klic, string heslo)
         {
-            if ((data.GetLength(0) != 0) & (heslo.Length == 8) & (klic.Length == 24))
+            if ((data.GetLength(0) != 0) & (Encoding.UTF8.GetByteCount(heslo) == 8) & (Encoding.UTF8.GetByteCount(klic) == 24))
             {
                 TripleDES sifrovac = TripleDES.Create();
                 sifrovac.Key = Encoding.UTF8.GetBytes(klic);
@@ -48,7 +48,7 @@ namespace SystemMonitorII
         /// </summary>
         public static byte[] zasifrujStatic(byte[] data, string klic, string heslo)
         {
-            if ((data.Length > 0) & (heslo.Length == 8) & (klic.Length == 24))
+            if ((data.Length > 0) & (Encoding.UTF8.GetByteCount(heslo) == 8) & (Encoding.UTF8.GetByteCount(klic) == 24))
             {
                 TripleDES sifrovac = TripleDES.Create();
                 sifrovac.Key = Encoding.UTF8.GetBytes(klic);
@@ -70,7 +70,7 @@ namespace SystemMonitorII
         /// </summary>
         public static byte[] desifrujStatic(byte[] data, string klic, string heslo)
         {
-            if ((data.GetLength(0) != 0) & (heslo.Length == 8) & (klic.Length == 24))
+            if ((data.GetLength(0) != 0) & (Encoding.UTF8.GetByteCount(heslo) == 8) & (Encoding.UTF8.GetByteCount(klic) == 24))
             {
                 TripleDES sifrovac = TripleDES.Create();
                 sifrovac.Key = Encoding.UTF8.GetBytes(klic);

@@ -78,11 +78,13 @@ namespace SystemMonitorII.Tests
         }
 
         [Fact]
-        public void KeyThatIsNot24CharactersGivesNull()
+        public void KeyThatIsNot24BytesGivesNull()
         {
             byte[] data = { 1, 2, 3 };
             Assert.Null(Sifrovani.zasifrujStatic(data, "kratky", Heslo));
             Assert.Null(new Sifrovani().zasifruj(data, "kratky", Heslo));
+            // 24 characters, but "é" takes two bytes in UTF-8.
+            Assert.Null(Sifrovani.zasifrujStatic(data, "12345678901234567890123é", Heslo));
         }
     }
 }
