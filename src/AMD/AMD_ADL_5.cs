@@ -69,10 +69,12 @@ namespace SystemMonitorII.AMD
             {
                 // Called from the worker thread, so handlers run on that thread and not on the UI
                 // thread. A Windows Forms handler has to marshal to its control before touching
-                // it. A null status means the read failed.
-                if (v != null)
+                // it. A null status means the read failed. The delegate is read once, so a handler
+                // removed on the UI thread meanwhile cannot leave it null between test and call.
+                Delegat d = v;
+                if (d != null)
                 {
-                    v(overdriveStatus);
+                    d(overdriveStatus);
                 }
             }
 
@@ -700,6 +702,7 @@ namespace SystemMonitorII.AMD
 
                                     // set the FanSpeed Type if necessary
                                     int fanSpeedSize1 = Marshal.SizeOf(fanSpeed1);
+                                    fanSpeed1.iSize = fanSpeedSize1;
                                     fanSpeed1.iSpeedType = ATI.ADL.ADL.ADL_DL_FANCTRL_SPEED_TYPE_PERCENT;
                                     fanSpeed1.iFanSpeed = novaHodnotaOtacek;
                                     // iFlags 0 is passed with the percent value on every set.
@@ -820,6 +823,7 @@ namespace SystemMonitorII.AMD
                     fanSpeed.iFanSpeed = otackyProcent;
                     fanSpeed.iFlags = 0;
                     int fanSpeedSize = Marshal.SizeOf(fanSpeed);
+                    fanSpeed.iSize = fanSpeedSize;
                     fanSpeed.iSpeedType = ATI.ADL.ADL.ADL_DL_FANCTRL_SPEED_TYPE_PERCENT;
                     buffer = Marshal.AllocCoTaskMem(fanSpeedSize);
                     Marshal.StructureToPtr(fanSpeed, buffer, false);

@@ -189,6 +189,9 @@ int ADL_Overdrive5_FanSpeed_Set(int adapterIndex, int thermalControllerIndex, AD
 	int procent;
 	if (!a || thermalControllerIndex != 0 || !fanSpeedValue)
 		return ADL_ERR_INVALID_ADL_IDX;
+	/* as ADL does, a structure whose iSize is not its own size is refused */
+	if (fanSpeedValue->iSize != (int)sizeof(ADLFanSpeedValue))
+		return ADL_ERR_INVALID_PARAM_SIZE;
 	procent = fanSpeedValue->iFanSpeed;
 	if (fanSpeedValue->iSpeedType == ADL_DL_FANCTRL_SPEED_TYPE_RPM)
 		procent = (procent - a->ventilator.iMinRPM) * 100 / (a->ventilator.iMaxRPM - a->ventilator.iMinRPM);
