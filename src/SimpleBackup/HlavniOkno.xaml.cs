@@ -303,6 +303,7 @@ namespace SystemMonitorII.SimpleBackup
                                 if (xmlSUB.Attributes.GetNamedItem("IsChecked").Value == "True")
                                 {
                                     MyTreeViewItemProperty.SetIsChecked(mtviSUB, true);
+                                    mtviSUB.IsChecked = true;
 
                                     if (xmlSUB.Attributes.GetNamedItem("IsFile").Value == "True")
                                     {
@@ -328,8 +329,8 @@ namespace SystemMonitorII.SimpleBackup
 
         /// <summary>
         /// Writes the tick state as XML under a root named after the computer. The root name comes
-        /// from MachineName, so the file only loads back cleanly if that name is a valid XML
-        /// element name. Returns false if any write fails.
+        /// from MachineName, encoded as an XML name, so a name such as one beginning with a digit
+        /// still loads back. Returns false if any write fails.
         /// </summary>
         private bool UlozTreeViewDoXML(string cesta)
         {
@@ -342,7 +343,7 @@ namespace SystemMonitorII.SimpleBackup
                         try
                         {
                             sw.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
-                            sw.WriteLine("<" + System.Environment.MachineName + ">");
+                            sw.WriteLine("<" + XmlConvert.EncodeName(System.Environment.MachineName) + ">");
 
                             foreach (MyTreeViewItem mtvi in treeViewPC.Items)
                             {
@@ -352,7 +353,7 @@ namespace SystemMonitorII.SimpleBackup
                                 mtvi.ZapisUzelDoXML(sw, true);
                             }
 
-                            sw.WriteLine("</" + System.Environment.MachineName + ">");
+                            sw.WriteLine("</" + XmlConvert.EncodeName(System.Environment.MachineName) + ">");
                             sw.Flush();
                             sw.Close();
                         }

@@ -15,15 +15,17 @@ namespace SystemMonitorII.SimpleBackup
 			try
 			{
 				// Any failure to open or read, such as a missing file or no access, ends in the
-				// catch and yields an empty string.
-				System.IO.FileStream FS = new System.IO.FileStream(cesta, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-				System.Security.Cryptography.MD5CryptoServiceProvider MD5 =
-					new System.Security.Cryptography.MD5CryptoServiceProvider();
-				byte[] checkSumm = MD5.ComputeHash(FS);
-				FS.Close();
+				// catch and yields an empty string; the stream is closed either way.
+				using (System.IO.FileStream FS = new System.IO.FileStream(cesta, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+				{
+					System.Security.Cryptography.MD5CryptoServiceProvider MD5 =
+						new System.Security.Cryptography.MD5CryptoServiceProvider();
+					byte[] checkSumm = MD5.ComputeHash(FS);
+					FS.Close();
 
-				// Convert the byte array to hexadecimal string
-				return BitConverter.ToString(checkSumm).Replace("-", "");
+					// Convert the byte array to hexadecimal string
+					return BitConverter.ToString(checkSumm).Replace("-", "");
+				}
 			}
 			catch
 			{

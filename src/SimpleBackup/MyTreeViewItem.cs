@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using System.Windows.Controls;
 using System.Xml;
 
@@ -164,20 +165,20 @@ public class MyTreeViewItem: TreeViewItem
 			// Jsem soubor, zapisu i jeho priponu
 			System.IO.FileInfo soubor = new System.IO.FileInfo(this.Cesta);
 			
-			// Header and path go in unescaped, so quotes or ampersands in a name would break the
-			// XML.
-			sw.WriteLine("<File  Name=\"" + this.Header + "\" Path=\"" + this.Cesta + "\" Type=\"" + soubor.Extension + "\" IsFile=\"" + this.isFile.ToString() +  "\" IsChecked=\"" + this.isChecked.ToString() + "\" Color=\"" + this.Barva +
+			// Header, path and extension are escaped, so quotes or ampersands in a name keep the
+			// XML well formed.
+			sw.WriteLine("<File  Name=\"" + SecurityElement.Escape(this.Header.ToString()) + "\" Path=\"" + SecurityElement.Escape(this.Cesta) + "\" Type=\"" + SecurityElement.Escape(soubor.Extension) + "\" IsFile=\"" + this.isFile.ToString() +  "\" IsChecked=\"" + this.isChecked.ToString() + "\" Color=\"" + this.Barva +
 			             "\"/>");
 		}
 		else if (this.IsChecked)
 		{
 			// Je zaskrtle
-			sw.WriteLine("<Folder  Name=\"" + this.Header + "\" Path=\"" + this.Cesta + "\" Color=\"" + this.Barva +"\" IsFile=\"" + this.isFile.ToString() +  "\" IsChecked=\"" + this.isChecked.ToString() + "\">");
+			sw.WriteLine("<Folder  Name=\"" + SecurityElement.Escape(this.Header.ToString()) + "\" Path=\"" + SecurityElement.Escape(this.Cesta) + "\" Color=\"" + this.Barva +"\" IsFile=\"" + this.isFile.ToString() +  "\" IsChecked=\"" + this.isChecked.ToString() + "\">");
 			sw.WriteLine("</Folder>");
 		}
 		else if (this.PocetZaskrtutychDeti > 0 )
 		{
-			sw.WriteLine("<Folder  Name=\"" + this.Header + "\" Path=\"" + this.Cesta + "\" Color=\"" + this.Barva +"\" IsFile=\"" + this.isFile.ToString() +  "\" IsChecked=\"" + this.isChecked.ToString() + "\">");
+			sw.WriteLine("<Folder  Name=\"" + SecurityElement.Escape(this.Header.ToString()) + "\" Path=\"" + SecurityElement.Escape(this.Cesta) + "\" Color=\"" + this.Barva +"\" IsFile=\"" + this.isFile.ToString() +  "\" IsChecked=\"" + this.isChecked.ToString() + "\">");
 
 			// Recursion relies on PocetZaskrtutychDeti having been recounted first, or checked
 			// files deep inside are skipped.

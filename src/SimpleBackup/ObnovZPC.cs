@@ -91,6 +91,8 @@ namespace SystemMonitorII.SimpleBackup
                 {
                     foreach (SYNCH_DATA ss in sestavaKobnoveni)
                     {
+                        // Stays true while the existing file has not been moved aside.
+                        bool puvodniNaMiste = File.Exists(ss.Cesta);
                         // Each file has its own try, so one bad file is counted in nezdarene and
                         // the loop continues with the next one.
                         try
@@ -103,10 +105,11 @@ namespace SystemMonitorII.SimpleBackup
                             // The existing file is renamed to ".tmp" rather than overwritten, so
                             // it can be put back if the restore or the checksum fails. A leftover
                             // ".tmp" from an earlier run makes File.Move throw, and that file is
-                            // then counted as failed.
+                            // then counted as failed and left as it is.
                             if (File.Exists(ss.Cesta))
                             {
                                 File.Move(ss.Cesta, ss.Cesta + ".tmp");
+                                puvodniNaMiste = false;
                             }
                             if (ss.Velikost > 0)
                             {
@@ -171,17 +174,23 @@ namespace SystemMonitorII.SimpleBackup
                                 File.SetCreationTime(ss.Cesta, ss.CasVytvoreni);
                                 File.SetLastWriteTime(ss.Cesta, ss.CasZmeny);
                                 zdarene++;
+                                if (File.Exists(ss.Cesta + ".tmp"))
+                                {
+                                    File.Delete(ss.Cesta + ".tmp");
+                                }
                             }
                         }
                         catch
                         {
                             InformujLogText("Failed to restore file " + ss.Cesta);
 					
-                            if (File.Exists(ss.Cesta))
+                            // An existing file that was never moved aside is the user's current
+                            // data, so neither it nor an older ".tmp" replaces anything.
+                            if (File.Exists(ss.Cesta) && !puvodniNaMiste)
                             {
                                 File.Delete(ss.Cesta);
                             }
-                            if (File.Exists(ss.Cesta + ".tmp"))
+                            if (File.Exists(ss.Cesta + ".tmp") && !puvodniNaMiste)
                             {
                                 File.Move(ss.Cesta + ".tmp", ss.Cesta);
                             }
@@ -194,8 +203,8 @@ namespace SystemMonitorII.SimpleBackup
             catch
             {
                 // This point is reached when the archive cannot be opened or read as a whole.
-                // Every file is then reported as failed, and the timer is not disposed on this
-                // path.
+                // Every file is then reported as failed, and the timer is stopped here too.
+                casovac.Dispose();
                 InformujLogText("A fatal error when restoring files occured. The archive is probably corrupted");
                 return sestavaKobnoveni.Count;   //sestava se nepovedla rozzipovat a vse je chybou
             } 

@@ -60,6 +60,8 @@ namespace SystemMonitorII.SimpleBackup
         /// </summary>
         void ZalohujVlakno()
         {
+            // Declared outside the try so that a failed run stops it too.
+            System.Threading.Timer t = null;
             try
             {
                 // Without history the name is fixed, so each run overwrites the previous backup
@@ -84,8 +86,8 @@ namespace SystemMonitorII.SimpleBackup
                 doc.Load(Nastaveni.CestaSpustenehoSouboru + "\\" + Nastaveni.SBkonfiguraceZalohy);//naèteme XML soubor, který urèuje jaké soubory zálohovat
                 System.Threading.TimerCallback tcb = new System.Threading.TimerCallback(casovacTick);
                 // Fires at once and then every 500 ms to push progress to the GUI while the lists
-                // are built and compressed; it is disposed only on the normal path.
-                System.Threading.Timer t = new System.Threading.Timer(tcb, null, 0, 500);
+                // are built and compressed; it is disposed on both paths.
+                t = new System.Threading.Timer(tcb, null, 0, 500);
                 // Counts the files first and then walks the configuration a second time to analyse
                 // each one, reading size and MD5 before anything is compressed.
                 List<SYNCH_DATA> clientObjekty = this.SynchZXML(doc);//získáme z XML jaké soubory máme zálohovat
@@ -93,8 +95,9 @@ namespace SystemMonitorII.SimpleBackup
 
                 InformujText("Compressing data");
                 // Replication runs only when compression returned true; a false result still
-                // reaches "complete" handling below without the success text.
-                if (Komprimuj(clientObjekty)) //provedeme kompresi do ZIP archivu
+                // reaches "complete" handling below without the success text, flagged as an error.
+                bool zkomprimovano = Komprimuj(clientObjekty);
+                if (zkomprimovano) //provedeme kompresi do ZIP archivu
                 {
                     #region Replikace -> kopírování
                     // A missing secondary folder skips replication silently, with no log entry.
@@ -116,9 +119,9 @@ namespace SystemMonitorII.SimpleBackup
                             FileInfo xml = new FileInfo(xmlFile);
                             Int64 celkDoKopie = zip.Length + xml.Length;
                             // Progress is on a 0–1000 scale, one step per chunk; e.g. 10 MB total
-                            // with 1 MB chunks gives 1000/10 = 100 per chunk. Integer division
-                            // gives 0 when the total is below one chunk, making the step infinite.
-                            double procAdd = Math.Round((1000.0 / (celkDoKopie / Nastaveni.SBchunkSize)), 10);
+                            // with 1 MB chunks gives 1000/10 = 100 per chunk. The division is in
+                            // floating point, so a total below one chunk still gives a finite step.
+                            double procAdd = Math.Round((1000.0 / (celkDoKopie / (double)Nastaveni.SBchunkSize)), 10);
                             PomocneProcent = 0.0;
 
                             using (FileStream source = new FileStream(xmlFile, FileMode.Open, FileAccess.Read))
@@ -170,7 +173,7 @@ namespace SystemMonitorII.SimpleBackup
                 // The timer is stopped before the final progress report so that no tick arrives
                 // after konec is set.
                 t.Dispose();
-                InformujChybovaZprava(false);
+                InformujChybovaZprava(!zkomprimovano);
                 konec = true;
                 InformujProcenta();
             }
@@ -178,6 +181,10 @@ namespace SystemMonitorII.SimpleBackup
             {
                 // Any exception reaching here, including an XML load failure, ends the run as
                 // failed.
+                if (t != null)
+                {
+                    t.Dispose();
+                }
                 InformujChybovaZprava(true);
                 konec = true;
                 InformujProcenta();
@@ -276,9 +283,12 @@ namespace SystemMonitorII.SimpleBackup
                 }
                 InformujDetailText("Creating a restore point");
                 InformujLogText("Creating a restore point");
-                // The index is built only after the package is closed; its own success result is
-                // ignored here.
-                VytvorBodObnoveni(navrat);
+                // The index is built only after the package is closed; without it the archive
+                // cannot be restored, so a failed index fails the backup.
+                if (!VytvorBodObnoveni(navrat))
+                {
+                    return false;
+                }
                 InformujProcenta();
                 InformujLogText("Backup complete");
                 // The unsuccessful count is the input size minus the entries written, e.g. 120 in,
@@ -316,10 +326,10 @@ namespace SystemMonitorII.SimpleBackup
                 // UTF-8? No: the header names the system ANSI code page, so non-ASCII paths must
                 // round-trip through that.
                 sw.WriteLine("<?xml version=\"1.0\" encoding=\"" + System.Text.Encoding.Default.WebName + "\"?>");
-                // The root element is named after the machine, so the machine name has to be a
-                // valid XML name or the Load below fails.
-                sw.WriteLine("<" + Environment.MachineName + ">");
-                sw.WriteLine("</" + Environment.MachineName + ">");
+                // The root element is named after the machine, encoded as an XML name so that a
+                // name such as one beginning with a digit still loads below.
+                sw.WriteLine("<" + XmlConvert.EncodeName(Environment.MachineName) + ">");
+                sw.WriteLine("</" + XmlConvert.EncodeName(Environment.MachineName) + ">");
                 sw.Flush();
                 sw.Close();
 
@@ -379,7 +389,7 @@ namespace SystemMonitorII.SimpleBackup
                         // one segment at a time.
                         string[] split = m_string.Split(separator, StringSplitOptions.RemoveEmptyEntries);
                         String m_pom = split[0];
-                        XmlNode vysledek = doc.SelectSingleNode(Environment.MachineName);
+                        XmlNode vysledek = doc.SelectSingleNode(XmlConvert.EncodeName(Environment.MachineName));
                         try
                         {
                             if (doc.SelectNodes("//Folder[@Path=" + XPathLiteral(m_pom) + "]").Count == 0)
@@ -408,9 +418,9 @@ namespace SystemMonitorII.SimpleBackup
                             for (int i = 1; i < split.Length; i++)
                             {
                                 m_pom += "\\" + split[i];
-                                // A folder with the same name as the file would be treated as the
-                                // file here.
-                                if (split[i] == sd.Jmeno)
+                                // Only the last segment is the file, so a folder with the same name
+                                // as the file stays a folder.
+                                if (i == split.Length - 1)
                                 {
                                     // The leading // searches the whole document, not just below
                                     // vysledek, so a path must be unique across the index.
@@ -447,9 +457,8 @@ namespace SystemMonitorII.SimpleBackup
                                         vysledek.AppendChild(atrNode);
                                     }
 
-                                    // After adding the file no Folder matches, so [0] throws and
-                                    // the catch logs a path failure even though the file was
-                                    // written.
+                                    // After adding the file no Folder matches, so [0] gives null;
+                                    // this is the last segment, so nothing uses it after.
                                     vysledek = vysledek.SelectNodes("//Folder[@Path=" + XPathLiteral(m_pom) + "]")[0];
                                 }
                                 else
