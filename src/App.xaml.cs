@@ -16,13 +16,13 @@ namespace SystemMonitorII
                 // also matches.
                 if (value.Contains("restore") || value.Contains("backup"))
                 {
-                    // nastaví, že se nemá vytvoøit hlavní okno pro SMII
+                    // nastaví, že se nemá vytvořit hlavní okno pro SMII
                     Nastaveni.StartHidden = true;
                     // MainWindow then never loads the settings, so the backup window gets the
                     // exe's folder and the saved settings here, before it is created.
                     Nastaveni.CestaSpustenehoSouboru = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                     new NastaveniXML().NactiNastaveni();
-                    // v novém threadu spustíme další okno, které vybere další akci podle argumentu z pøíkazové øádky
+                    // v novém threadu spustíme další okno, které vybere další akci podle argumentu z příkazové řádky
                     try
                     {
                         // The backup window gets its own STA thread and dispatcher so it runs

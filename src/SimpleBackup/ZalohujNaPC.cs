@@ -9,38 +9,38 @@ using System.IO.Packaging;
 namespace SystemMonitorII.SimpleBackup
 {
     /// <summary>
-    /// Tøída zajiští zálohování dat na místní uloziš (NAS, USB, lokální disk).
+    /// Třída zajiští zálohování dat na místní uloziš (NAS, USB, lokální disk).
     /// </summary>
     public class ZalohujNaPC: Komunikace
     {
-        #region Lokální promìnné
+        #region Lokální proměnné
         /// <summary>
-        /// Uchová název aktuáního balíèku
+        /// Uchová název aktuáního balíčku
         /// </summary>
         string nazevZalohy = "";
         /// <summary>
-        /// Uchovává cestu XML souborù (primární)
+        /// Uchovává cestu XML souborů (primární)
         /// </summary>
         string xmlFile = "";
         /// <summary>
-        /// Uchovává cestu ZIP souborù (primární)
+        /// Uchovává cestu ZIP souborů (primární)
         /// </summary>
         string zipFile = "";
         /// <summary>
-        /// Uchovává cestu XML souborù (sekundární)
+        /// Uchovává cestu XML souborů (sekundární)
         /// </summary>
         string xmlFileBackup = "";
         /// <summary>
-        /// Uchovává cestu ZIP souborù (sekundární)
+        /// Uchovává cestu ZIP souborů (sekundární)
         /// </summary>
         string zipFileBackup = "";
         #endregion
         #region Metody
         /// <summary>
         /// Metoda zajistí asynchroní zálohování dat na místní disk
-        /// (NAS) v adresáøích definovaných v nastavení.
+        /// (NAS) v adresářích definovaných v nastavení.
         /// </summary>
-        /// <returns>Vrací true v pøípadì, že se operace povedla dokonèit</returns>
+        /// <returns>Vrací true v případě, že se operace povedla dokončit</returns>
         public bool Zalohuj()
         {
             // Returns true as soon as the worker thread starts, so true never means the backup
@@ -66,8 +66,8 @@ namespace SystemMonitorII.SimpleBackup
             {
                 // Without history the name is fixed, so each run overwrites the previous backup
                 // with the same name.
-                nazevZalohy = Nastaveni.SBlocalNazev; //naèteme název ze stastavení
-                if (Nastaveni.SBzachovavatStareVerze)//generuje název v pøípadì, že je udržovaní historie zapnuto.
+                nazevZalohy = Nastaveni.SBlocalNazev; //načteme název ze stastavení
+                if (Nastaveni.SBzachovavatStareVerze)//generuje název v případě, že je udržovaní historie zapnuto.
                 {
                     // Month and day are not zero-padded, so 2024-3-5 and 2024-12-15 do not sort as
                     // text; two runs on one day share a name and the second replaces the first.
@@ -83,7 +83,7 @@ namespace SystemMonitorII.SimpleBackup
                 InformujText("Loading files for synchronization");
                 InformujLogText("Loading files for synchronization");
                 XmlDocument doc = new XmlDocument();
-                doc.Load(Nastaveni.CestaSpustenehoSouboru + "\\" + Nastaveni.SBkonfiguraceZalohy);//naèteme XML soubor, který urèuje jaké soubory zálohovat
+                doc.Load(Nastaveni.CestaSpustenehoSouboru + "\\" + Nastaveni.SBkonfiguraceZalohy);//načteme XML soubor, který určuje jaké soubory zálohovat
                 System.Threading.TimerCallback tcb = new System.Threading.TimerCallback(casovacTick);
                 // Fires at once and then every 500 ms to push progress to the GUI while the lists
                 // are built and compressed; it is disposed on both paths.
@@ -194,10 +194,10 @@ namespace SystemMonitorII.SimpleBackup
             }
         }
         /// <summary>
-        /// Metoda na základì vstupních dat provede vlastní kompresní operaci spakování dat a zajiští jejich pøipravu na dalí operace.
+        /// Metoda na základě vstupních dat provede vlastní kompresní operaci spakování dat a zajiští jejich připravu na dalí operace.
         /// </summary>
-        /// <param name="vstup">Seznam souborù ke zpracování</param>
-        /// <returns>Vrací true v pøípadì, úspìšného zpracování, jinak false.</returns>
+        /// <param name="vstup">Seznam souborů ke zpracování</param>
+        /// <returns>Vrací true v případě, úspěšného zpracování, jinak false.</returns>
         bool Komprimuj(List<SYNCH_DATA> vstup)
         {
             // Collects only files that reached the archive, plus empty ones, so the index never
@@ -206,7 +206,7 @@ namespace SystemMonitorII.SimpleBackup
 
             InformujLogText("Removing the old backup");
             InformujDetailText("Removing the old backup");
-            //Odstraníme pùvodní soubory synchronizace pokud existuji
+            //Odstraníme původní soubory synchronizace pokud existuji
             if (File.Exists(xmlFile))
                 File.Delete(xmlFile);
             if (File.Exists(zipFile))
@@ -229,12 +229,12 @@ namespace SystemMonitorII.SimpleBackup
                     // i is the position in the input list, not among successes, so failed files
                     // leave gaps in part names and IDs.
                     Int64 i = 0;
-                    //v cyklu pøes všechny vybrané soubory
+                    //v cyklu přes všechny vybrané soubory
                     foreach (SYNCH_DATA sd in vstup)
                     {
                         // The ID is set before the copy so the index entry refers to part "i.dat";
                         // a failed file is dropped from navrat and its number is left unused.
-                        sd.IdData = i;//pøenastavíme ID souboru v seznamu pøístupné po úspìšné kompresi
+                        sd.IdData = i;//přenastavíme ID souboru v seznamu přístupné po úspěšné kompresi
                         // Zero-length files get no part but still go into the index, so a restore
                         // must recreate them from the index alone.
                         if (sd.Velikost > 0)//pokud není soubor empty
@@ -242,17 +242,17 @@ namespace SystemMonitorII.SimpleBackup
                             InformujDetailText(sd.Cesta);
                             try
                             {
-                                //otevøeme soubor ke ètení
+                                //otevřeme soubor ke čtení
                                 using (FileStream fs = new FileStream(sd.Cesta, FileMode.Open, FileAccess.Read))
                                 {
-                                    //vytvoøím URI - jméno souboru v archivu
+                                    //vytvořím URI - jméno souboru v archivu
                                     Uri partUriFile = PackUriHelper.CreatePartUri(new Uri(i.ToString() + ".dat", UriKind.Relative));
-                                    //dle URI vytvoøím místo pro soubor v archivu
+                                    //dle URI vytvořím místo pro soubor v archivu
                                     PackagePart PackagePartFiles = package.CreatePart(partUriFile, "", CompressionOption.Maximum);
-                                    //informace o umístìní v archivu zapíšu
+                                    //informace o umístění v archivu zapíšu
                                     using (Stream destination = PackagePartFiles.GetStream())
                                     {
-                                        //nastavení kompresní úrovnì
+                                        //nastavení kompresní úrovně
                                         byte[] buffer = new byte[Nastaveni.SBchunkSize];
                                         int bytesRead = 0;
                                         while ((bytesRead = fs.Read(buffer, 0, buffer.Length)) > 0)
@@ -309,18 +309,18 @@ namespace SystemMonitorII.SimpleBackup
             }
         }
         /// <summary>
-        /// Metoda provede vytvoøení bodu obnovy (vstup pøedstavuje seznam úspìšnì zkomprimovaných souborù)
+        /// Metoda provede vytvoření bodu obnovy (vstup představuje seznam úspěšně zkomprimovaných souborů)
         /// </summary>
-        /// <param name="vstupni_data">Seznam souborù nacházejícící se v ZIP archivu</param>
-        /// <returns>Vrací true pøi úspìšném vytvoøení bodu obnovy nebo false</returns>
+        /// <param name="vstupni_data">Seznam souborů nacházejícící se v ZIP archivu</param>
+        /// <returns>Vrací true při úspěšném vytvoření bodu obnovy nebo false</returns>
         bool VytvorBodObnoveni(List<SYNCH_DATA> vstupni_data)
         {
             try
             {
-                //promìnné
+                //proměnné
                 string path = xmlFile;
 
-                //Pokud soubor neexistuje, vytvoøíme ho
+                //Pokud soubor neexistuje, vytvoříme ho
                 StreamWriter sw = new StreamWriter(path);
                 // The declared encoding matches Encoding.Default used by StreamWriter's default
                 // UTF-8? No: the header names the system ANSI code page, so non-ASCII paths must
@@ -498,12 +498,12 @@ namespace SystemMonitorII.SimpleBackup
             }
            
         }
-        #region Pomocné metody - pøíprava dat pro server
+        #region Pomocné metody - příprava dat pro server
         /// <summary>
         /// Vstupní metoda konvertující SMI soubor (XML) na seznam pro další zpracování
         /// </summary>
         /// <param name="xmlD">SMI soubor jako XML</param>
-        /// <returns>Vrací seznam souborù, které mají být zálohovány</returns>
+        /// <returns>Vrací seznam souborů, které mají být zálohovány</returns>
         List<SYNCH_DATA> SynchZXML(XmlDocument xmlD)
         {
             List<SYNCH_DATA> navrat = new List<SYNCH_DATA>();
@@ -572,7 +572,7 @@ namespace SystemMonitorII.SimpleBackup
             return navrat;
         }
         /// <summary>
-        /// Pomocná rekurzivní metoda vyhledávající adresáøe v souborovém systému
+        /// Pomocná rekurzivní metoda vyhledávající adresáře v souborovém systému
         /// </summary>
         /// <param name="navrat">List, kam se vrací výsledek</param>
         /// <param name="cesta">Aktuální cesta k prohledávání</param>
@@ -625,10 +625,10 @@ namespace SystemMonitorII.SimpleBackup
             }
         }
         /// <summary>
-        /// Pomocná rekurzivní metoda procházejícící XML souborem urèujícím, která data chceme zálohovat 
+        /// Pomocná rekurzivní metoda procházejícící XML souborem určujícím, která data chceme zálohovat 
         /// </summary>
         /// <param name="navrat">List, kam se vrací výsledek</param>
-        /// <param name="xmlD">Pokraèovaní XML souboru</param>
+        /// <param name="xmlD">Pokračovaní XML souboru</param>
         void SynchZXMLrekurze(List<SYNCH_DATA> navrat, XmlNode xmlD)
         {
             try
@@ -686,7 +686,7 @@ namespace SystemMonitorII.SimpleBackup
         #endregion
         #region Pomocné metody
         /// <summary>
-        /// Pomocná metoda vypoèítávající kolik souborù k aktuálnímu komprimování
+        /// Pomocná metoda vypočítávající kolik souborů k aktuálnímu komprimování
         /// </summary>
         /// <param name="xmlD">XML soubor</param>
         int SynchZXMLPocet(XmlDocument xmlD)
@@ -722,9 +722,9 @@ namespace SystemMonitorII.SimpleBackup
            
         }
         /// <summary>
-        /// Rekurzivní pomocná metoda vypoèítavající kolik se zkomprimuje souborù
+        /// Rekurzivní pomocná metoda vypočítavající kolik se zkomprimuje souborů
         /// </summary>
-        /// <param name="cesta">Cesta aktuálního adresáøe</param>
+        /// <param name="cesta">Cesta aktuálního adresáře</param>
         void SynchAdresarRekurzePocet(string cesta)
         {
             try
@@ -744,9 +744,9 @@ namespace SystemMonitorII.SimpleBackup
             }
         }
         /// <summary>
-        /// Rekurzivní pomocná metoda procházející XML obsahující informace o komprimování dat a zjišující kolik souborù bude zkomprimováno
+        /// Rekurzivní pomocná metoda procházející XML obsahující informace o komprimování dat a zjišťující kolik souborů bude zkomprimováno
         /// </summary>
-        /// <param name="xmlD">Pokraèování XML souboru</param>
+        /// <param name="xmlD">Pokračování XML souboru</param>
         void SynchZXMLrekurzePocet(XmlNode xmlD)
         {
             try
@@ -773,7 +773,7 @@ namespace SystemMonitorII.SimpleBackup
             }
         }
         /// <summary>
-        /// Pomocná metoda vytvoøí literál pro XPath dotaz z libovolného textu
+        /// Pomocná metoda vytvoří literál pro XPath dotaz z libovolného textu
         /// </summary>
         /// <param name="hodnota">Text, který se má porovnávat</param>
         static string XPathLiteral(string hodnota)
@@ -789,11 +789,11 @@ namespace SystemMonitorII.SimpleBackup
             return "concat('" + hodnota.Replace("'", "',\"'\",'") + "')";
         }
         #endregion
-        #region Prùbìh operace zevnitø tøídy
+        #region Průběh operace zevnitř třídy
         /// <summary>
-        /// Metoda je volaná každých 500ms pro utvoøení prùbìhu aktivity semaforem na GUI
+        /// Metoda je volaná každých 500ms pro utvoření průběhu aktivity semaforem na GUI
         /// </summary>
-        /// <param name="obj">vstupní neovliòovaná hodnota</param>
+        /// <param name="obj">vstupní neovliňovaná hodnota</param>
         void casovacTick(object obj)
         {
             // Runs on a thread-pool thread, not the worker or UI thread.
