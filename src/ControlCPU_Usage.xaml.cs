@@ -8,7 +8,7 @@ using System.Windows.Controls;
 namespace SystemMonitorII
 {
     /// <summary>
-    /// Interaction logic for ControlCPU_Ussage.xaml
+    /// Interaction logic for ControlCPU_Usage.xaml
     /// </summary>
     public partial class ControlCPU_Usage : UserControl
     {

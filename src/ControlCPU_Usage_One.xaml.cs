@@ -9,7 +9,7 @@ using System.Windows.Controls;
 namespace SystemMonitorII
 {
     /// <summary>
-    /// Interaction logic for ControlCPU_Ussage_One.xaml
+    /// Interaction logic for ControlCPU_Usage_One.xaml
     /// </summary>
     public partial class ControlCPU_Usage_One : UserControl
     {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace SystemMonitorII
 {
     /// <summary>
-    /// Interakční logika pro ControlHDD_Ussage.xaml
+    /// Interakční logika pro ControlHDD_Usage.xaml
     /// </summary>
     public partial class ControlHDD_Usage : UserControl
     {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace SystemMonitorII
 {
     /// <summary>
-    /// Interakční logika pro ControlHDD_Ussage_One.xaml
+    /// Interakční logika pro ControlHDD_Usage_One.xaml
     /// </summary>
     public partial class ControlHDD_Usage_One : UserControl
     {
