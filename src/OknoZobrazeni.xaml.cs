@@ -18,43 +18,10 @@ namespace SystemMonitorII
         private TimerCallback tc;
         private Timer casovac;
         public delegate void Delegat();
-        Delegat posliDelegata;
 
         public delegate void DelegatUkonceni();
-        DelegatUkonceni posliDelegataUkonceni;
 
-        /// <summary>
-        /// Lock-free add: combine the handler with a snapshot of the delegate and swap it in only
-        /// if the field still holds that snapshot. Otherwise retry, so concurrent add or remove
-        /// calls never lose a handler.
-        /// </summary>
-        public event Delegat PosliDelegata
-        {
-            add
-            {
-                Delegat b;
-                Delegat puvodni;
-                do
-                {
-                    b = this.posliDelegata;
-                    Delegat bsNew2 =
-                    (Delegat)Delegate.Combine(b, value);
-                    puvodni = Interlocked.CompareExchange(ref this.posliDelegata, bsNew2, b);
-                } while (b != puvodni);
-            }
-            remove
-            {
-                Delegat b;
-                Delegat puvodni;
-                do
-                {
-                    b = this.posliDelegata;
-                    Delegat bsNew2 =
-                        (Delegat)Delegate.Remove(b, value);
-                    puvodni = Interlocked.CompareExchange(ref this.posliDelegata, bsNew2, b);
-                } while (b != puvodni);
-            }
-        }
+        public event Delegat PosliDelegata;
         
         /// <summary>
         /// This is called from the timer's thread-pool thread, so handlers run off the UI thread
@@ -63,49 +30,23 @@ namespace SystemMonitorII
         /// </summary>
         public void InformujDelegata()
         {
-            Delegat d = this.posliDelegata;
+            Delegat d = this.PosliDelegata;
             if(d != null)
             {
                 d();
             }
         }
 
-        public event DelegatUkonceni PosliDelegataUkonceni
-        {
-            add
-            {
-                DelegatUkonceni b;
-                DelegatUkonceni puvodni;
-                do
-                {
-                    b = this.posliDelegataUkonceni;
-                    DelegatUkonceni bsNew2 =
-                    (DelegatUkonceni)Delegate.Combine(b, value);
-                    puvodni = Interlocked.CompareExchange(ref this.posliDelegataUkonceni, bsNew2, b);
-                } while (b != puvodni);
-            }
-            remove
-            {
-                DelegatUkonceni b;
-                DelegatUkonceni puvodni;
-                do
-                {
-                    b = this.posliDelegataUkonceni;
-                    DelegatUkonceni bsNew2 =
-                        (DelegatUkonceni)Delegate.Remove(b, value);
-                    puvodni = Interlocked.CompareExchange(ref this.posliDelegataUkonceni, bsNew2, b);
-                } while (b != puvodni);
-            }
-        }
+        public event DelegatUkonceni PosliDelegataUkonceni;
 
         /// <summary>
         /// This is raised from Window_Closing on the UI thread.
         /// </summary>
         public void InformujDelegataUkonceni()
         {
-            if (this.posliDelegataUkonceni != null)
+            if (this.PosliDelegataUkonceni != null)
             {
-              posliDelegataUkonceni();
+              PosliDelegataUkonceni();
             }
         }
         

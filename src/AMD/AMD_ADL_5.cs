@@ -22,45 +22,9 @@ namespace SystemMonitorII.AMD
             // delegat pro vykresleni vysledku primo ve vlakne
             public delegate void Delegat(AMD_ADL_5_Overdrive5Status overdriveStatus);
             /// <summary>
-            /// Invocation list behind PosliDelegata. It is written only through the
-            /// compare-and-swap loops below, so subscribers can be added or removed from any
-            /// thread.
-            /// </summary>
-            private Delegat v = null;
-            /// <summary>
             /// Event pro delegata v samostatnem vlaku
             /// </summary>
-            public event Delegat PosliDelegata
-            {
-                // Lock-free add. It builds the combined list from the snapshot t and stores it
-                // only if v still equals t. If another thread changed v in between,
-                // CompareExchange returns the newer list and the loop retries on it, so no
-                // subscription is lost.
-                add
-                {
-                    Delegat u = this.v;
-                    Delegat t;
-                    do
-                    {
-                        t = u;
-                        Delegat value2 = (Delegat)System.Delegate.Combine(t, value);
-                        u = System.Threading.Interlocked.CompareExchange<Delegat>(ref this.v, value2, t);
-                    } while (u != t);
-                }
-                // Same compare-and-swap retry as in add. Removing a handler that is not in the
-                // list leaves the list unchanged.
-                remove
-                {
-                    Delegat u = this.v;
-                    Delegat t;
-                    do
-                    {
-                        t = u;
-                        Delegat value2 = (Delegat)System.Delegate.Remove(t, value);
-                        u = System.Threading.Interlocked.CompareExchange<Delegat>(ref this.v, value2, t);
-                    } while (u != t);
-                }
-            }
+            public event Delegat PosliDelegata;
             /// <summary>
             /// Metoda pro zavolani Eventu
             /// </summary>
@@ -71,7 +35,7 @@ namespace SystemMonitorII.AMD
                 // thread. A Windows Forms handler has to marshal to its control before touching
                 // it. A null status means the read failed. The delegate is read once, so a handler
                 // removed on the UI thread meanwhile cannot leave it null between test and call.
-                Delegat d = v;
+                Delegat d = PosliDelegata;
                 if (d != null)
                 {
                     d(overdriveStatus);
