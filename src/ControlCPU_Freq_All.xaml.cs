@@ -34,7 +34,7 @@ namespace SystemMonitorII
             this.progressBarUkazatel.Background = Nastaveni.BarvaProgressbaruPozadi;
             this.progressBarUkazatel.Foreground = Nastaveni.BarvaProgressbaruNormal;
             // nastavení tresholdu
-            this.treshold = (int)((double)this.progressBarUkazatel.Maximum * ((double)Nastaveni.KritickaHranice / 100.0));
+            this.treshold = (int)(this.progressBarUkazatel.Maximum * (Nastaveni.KritickaHranice / 100.0));
         }
         /// <summary>
         /// May be raised from a worker thread; off the UI thread it re-enters itself through
@@ -54,7 +54,7 @@ namespace SystemMonitorII
                     {
                         this.progressBarUkazatel.Maximum = MHz;
                         // Example: maximum 3000 and KritickaHranice 80 give 3000 * 0.8 = 2400.
-                        treshold = (int)((double)progressBarUkazatel.Maximum * ((double)Nastaveni.KritickaHranice / 100.0));
+                        treshold = (int)(progressBarUkazatel.Maximum * (Nastaveni.KritickaHranice / 100.0));
                         this.progressBarUkazatel.Foreground = Nastaveni.BarvaProgressbaruCritical;
                     }
                     else if (MHz > treshold)

@@ -80,7 +80,7 @@ namespace SystemMonitorII
             {
                 // The uptime counter reports seconds since boot. If it is null or fails, a zero
                 // TimeSpan is returned.
-                return TimeSpan.FromSeconds((double)systemPowerUp.NextValue());
+                return TimeSpan.FromSeconds(systemPowerUp.NextValue());
             }
             catch
             {

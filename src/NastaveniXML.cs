@@ -21,8 +21,7 @@ namespace SystemMonitorII
             XmlDocument xmlSouborVystup;
             
             // deklarace uzlů
-            XmlNode uzelElement2, uzelElementNull, uzelElement3, uzelElement4, uzelElement5, uzelElement6, uzelElement7,
-                    uzelElement8, uzelElement9, uzelElement10, uzelElement11, uzelElement12, uzelElement13;
+            XmlNode uzelElement2, uzelElementNull, uzelElement3, uzelElement4, uzelElement5, uzelElement6, uzelElement7;
             // Any exception while building or writing the file is turned into a false return. A
             // partly written file may remain.
             try

@@ -125,7 +125,7 @@ namespace SystemMonitorII.SimpleBackup
                 try
                 {
                     //zapsání složek pro udaný prvek
-                    foreach (string slozka in Directory.GetDirectories(mtviRodic.Cesta.ToString()))
+                    foreach (string slozka in Directory.GetDirectories(mtviRodic.Cesta))
                     {
                         string slozkaNazev = slozka.Substring(slozka.LastIndexOf("\\") + 1);
 
@@ -156,7 +156,7 @@ namespace SystemMonitorII.SimpleBackup
                     }
 
                     //zapsání souboru pro udaný prvek
-                    foreach (string soubor in Directory.GetFiles(mtviRodic.Cesta.ToString()))
+                    foreach (string soubor in Directory.GetFiles(mtviRodic.Cesta))
                     {
                         string slozkaNazev = soubor.Substring(soubor.LastIndexOf("\\") + 1);
 
@@ -206,7 +206,7 @@ namespace SystemMonitorII.SimpleBackup
         {
             CheckBox cb = (CheckBox)sender;
             MyTreeViewItem mtviRodic = (MyTreeViewItem)cb.Tag;
-            mtviRodic.Checked((object)sender);
+            mtviRodic.Checked(sender);
         }
 
         public void MyTreeViewItemUnchecked(object sender, RoutedEventArgs e)
@@ -215,7 +215,7 @@ namespace SystemMonitorII.SimpleBackup
             {
                 CheckBox cb = (CheckBox)sender;
                 MyTreeViewItem mtviRodic = (MyTreeViewItem)cb.Tag;
-                mtviRodic.Unchecked((object)sender);
+                mtviRodic.Unchecked(sender);
             }
             catch { }
         }

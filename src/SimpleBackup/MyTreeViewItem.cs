@@ -77,7 +77,7 @@ public class MyTreeViewItem: TreeViewItem
 		{
 			// Walks upward to the root; the cast fails at the top or under a non-MyTreeViewItem
 			// parent, and the catch ends the walk.
-			MyTreeViewItem TViewRodice = (MyTreeViewItem)(this).Parent;
+			MyTreeViewItem TViewRodice = (MyTreeViewItem)this.Parent;
 			TViewRodice.SpocitejZaskrtleDeti();
 		}
 		catch

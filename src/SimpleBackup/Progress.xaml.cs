@@ -128,7 +128,7 @@ namespace SystemMonitorII.SimpleBackup
 							  	}
 							  	else
 							  	{
-							    	ProgressLabelDataSpeed.Content = "Speed: "+ Math.Round(((double)((double)present/1024)), 2).ToString()+" MB/s";
+							    	ProgressLabelDataSpeed.Content = "Speed: "+ Math.Round((double)present/1024, 2).ToString()+" MB/s";
 							  	}
 							  }
                             

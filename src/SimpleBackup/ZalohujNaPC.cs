@@ -803,7 +803,7 @@ namespace SystemMonitorII.SimpleBackup
         /// <summary>
         /// Metoda zajistí zastavení aktuální operace
         /// </summary>
-        public new bool Storno()
+        public bool Storno()
         {
             try
             {

@@ -8,7 +8,7 @@ namespace ATI.ADL
 		/// <summary>
 		/// Marshals exactly 40 entries. The native buffer must hold that many.
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 40)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = ADL.ADL_MAX_ADAPTERS)]
 		internal ADLAdapterInfo[] ADLAdapterInfo;
 	}
 }
