@@ -61,7 +61,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public static bool Initialize()
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 // The outer list is the lock object for all CPU work, so the CpuUsageBenchmark
@@ -77,15 +77,14 @@ namespace SystemMonitorII
                         for(int i=0; i<Environment.ProcessorCount; ++i)
                             cpuUsageBenchmark.Add(new List<int>());
                     }
-                    // Despite its name, the flag holds true on success; it stays false only when
-                    // an exception is swallowed.
-                    vratitChybu = true;
+                    // The flag stays false only when an exception is swallowed.
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
@@ -96,7 +95,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public static bool CpuUsageBenchmarkAdd(int status, int core)
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 lock (cpuUsageBenchmark)
@@ -110,13 +109,13 @@ namespace SystemMonitorII
                     // moves.
                     if (cpuUsageBenchmark[core].Count > delkaZaznamu)
                         cpuUsageBenchmark[core].RemoveAt(0);
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
@@ -152,7 +151,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public static bool RamBenchmarkAdd(int status)
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 lock (ramBenchmark)
@@ -162,13 +161,13 @@ namespace SystemMonitorII
                     ramBenchmark.Add(status);
                     if (ramBenchmark.Count > delkaZaznamu)
                         ramBenchmark.RemoveAt(0);
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
@@ -201,7 +200,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public static bool GpuBenchmarkAdd(AMD.AMD_ADL_5_Overdrive5Status status)
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 lock (gpuBenchmark)
@@ -211,13 +210,13 @@ namespace SystemMonitorII
                     gpuBenchmark.Add(status);
                     if (gpuBenchmark.Count > delkaZaznamu)
                         gpuBenchmark.RemoveAt(0);
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace SystemMonitorII
         {
             // Same logic as BenchmarkClass, but the history is held per instance, so each instance
             // keeps its own separate 2048-sample windows.
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 // The list itself is the lock object, so replacing it through CpuUsageBenchmark
@@ -78,13 +78,13 @@ namespace SystemMonitorII
                         for(int i=0; i<Environment.ProcessorCount; ++i)
                             cpuUsageBenchmark.Add(new List<int>());
                     }
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public bool CpuUsageBenchmarkAdd(int status, int core)
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 lock (cpuUsageBenchmark)
@@ -107,13 +107,13 @@ namespace SystemMonitorII
                     // window.
                     if (cpuUsageBenchmark[core].Count > delkaZaznamu)
                         cpuUsageBenchmark[core].RemoveAt(0);
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public bool RamBenchmarkAdd(int status)
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 lock (ramBenchmark)
@@ -157,13 +157,13 @@ namespace SystemMonitorII
                     ramBenchmark.Add(status);
                     if (ramBenchmark.Count > delkaZaznamu)
                         ramBenchmark.RemoveAt(0);
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace SystemMonitorII
         /// <returns>true=ok; false=kritická chyba</returns>
         public bool GpuBenchmarkAdd(AMD.AMD_ADL_5_Overdrive5Status status)
         {
-            bool vratitChybu = false;
+            bool uspech = false;
             try
             {
                 lock (gpuBenchmark)
@@ -204,13 +204,13 @@ namespace SystemMonitorII
                     gpuBenchmark.Add(status);
                     if (gpuBenchmark.Count > delkaZaznamu)
                         gpuBenchmark.RemoveAt(0);
-                    vratitChybu = true;
+                    uspech = true;
                 }
             }
             catch
             {
             }
-            return vratitChybu;
+            return uspech;
         }
 
         /// <summary>
