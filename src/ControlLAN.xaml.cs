@@ -14,8 +14,7 @@ namespace SystemMonitorII
 
 
         /// <summary>
-        /// Instance names the network interface this panel watches; poradi is not used in the shown
-        /// code.
+        /// Instance names the network interface this panel watches; poradi is not used.
         /// </summary>
         public ControlLAN(OknoZobrazeni sender,string Instance,int poradi)
         {

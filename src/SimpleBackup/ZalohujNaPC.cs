@@ -322,9 +322,8 @@ namespace SystemMonitorII.SimpleBackup
 
                 //Pokud soubor neexistuje, vytvoříme ho
                 StreamWriter sw = new StreamWriter(path);
-                // The declared encoding matches Encoding.Default used by StreamWriter's default
-                // UTF-8? No: the header names the system ANSI code page, so non-ASCII paths must
-                // round-trip through that.
+                // The header names the system ANSI code page, and doc.Save below writes the index in
+                // the encoding it declares, so non-ASCII paths must round-trip through that.
                 sw.WriteLine("<?xml version=\"1.0\" encoding=\"" + System.Text.Encoding.Default.WebName + "\"?>");
                 // The root element is named after the machine, encoded as an XML name so that a
                 // name such as one beginning with a digit still loads below.
